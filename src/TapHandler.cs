@@ -104,7 +104,7 @@ public class TapHandler : MonoBehaviour
 			
 			case("BackButton2"):
 				Resources.UnloadUnusedAssets();
-                Application.LoadLevel("MapsScene");
+                Application.LoadLevel("MapSelectScene");
 				break;
 			
 			case("RestartButton"):

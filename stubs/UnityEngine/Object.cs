@@ -58,7 +58,19 @@ namespace UnityEngine
 			return Host.Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
 
-		internal Object MemberCopy() { return (Object)MemberwiseClone(); }
+		/// <summary>The components (or GameObjects) of this type on active objects, in creation order.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in Host.objects.ToArray())
+				if (go.activeInHierarchy) {
+					if (type == typeof(GameObject))
+						found.Add(go);
+					else
+						found.AddRange(go.components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed));
+				}
+			return found.ToArray();
+		}
 	}
 
 	public sealed class GameObject : Object
