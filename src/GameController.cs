@@ -197,7 +197,7 @@ public class GameController : MonoBehaviour {
 
 			}
 
-			if (Controller.SharedController().IsUnlimitedDynamitePurchased() || Controller.SharedController().isProVersion) {
+			if (Controller.SharedController().IsUnlimitedTimePurchased() || Controller.SharedController().isProVersion) {
 				time = 210;
 			}
 			// Mission time is set after the 210-second bonus, so in missions it replaces that
