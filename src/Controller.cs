@@ -1234,9 +1234,8 @@ public class Controller : MonoBehaviour
 	
 	
 	/// <summary>
-	/// The raw SetInt writes under the bare key, not the name that SaveValue uses. GetEnergyCount
-	/// then applies its own refill and saves the timestamp. The SaveValue calls that follow
-	/// overwrite energy and timestamp again with the same now.
+	/// The timestamp is saved first, so GetEnergyCount finds no time passed and only returns the
+	/// stored energy; the refill is then counted once.
 	/// </summary>
 	public void UpdateEnergy ()
 	{
@@ -1248,8 +1247,7 @@ public class Controller : MonoBehaviour
 		//find the time diff
 		int diff = timestamp - val;
 		if (diff > refillTime) {
-			PlayerPrefs.SetInt (lastTimeKey, timestamp);
-			PlayerPrefs.Save ();
+			SaveValue (lastTimeKey, timestamp);
 			//get the number of refill energy
 			int refillEnergy = diff / refillTime;
 			int energy = GetEnergyCount () + refillEnergy;
