@@ -245,6 +245,8 @@ public static class Scenes
 		game.bonusLabel = Label("BonusLabel", ui);
 		game.cheerLabel = Label("CheerLabel", ui);
 		game.loadingLabel = Label("LoadingLabel", ui);
+		// Scenes 5 and 6 have no goal text: their loading label starts hidden, or the clock would never run.
+		game.loadingLabel.gameObject.SetActive(scene < 5);
 		game.countingLabel = Label("CountingLabel", ui);
 		game.killsLabel = Label("KillsLabel", ui);
 		game.bombsLabel = Label("BombsLabel", ui);

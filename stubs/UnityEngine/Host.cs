@@ -69,8 +69,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
-				go.destroyed = true;
-			objects.Clear();
+				MarkDestroyed(go);
 			invokes.Clear();
 			coroutines.Clear();
 			doomed.Clear();
@@ -123,14 +122,11 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines();
 			foreach (GameObject go in objects.ToArray())
-				foreach (Renderer r in go.GetComponents<Renderer>()) {
-					if (!r.enabled || !go.activeInHierarchy)
-						seen.Remove(r);
-					else if (seen.Add(r))
+				foreach (Renderer r in go.GetComponents<Renderer>())
+					if (r.enabled && go.activeInHierarchy && seen.Add(r))
 						foreach (Component c in go.components.ToArray())
 							if (c is MonoBehaviour)
 								Send(c, "OnBecameVisible");
-				}
 			keys.Clear();
 			foreach (KeyValuePair<Object, float> d in doomed.ToArray())
 				if (d.Value <= Time.time) {
