@@ -298,7 +298,7 @@ public static class Scenes
 
 		Make("Terrain", null, "TerrainTag").AddComponent<BoxCollider>().size = new Vector3(500, 1, 500);
 		GameObject.Find("Terrain").transform.position = new Vector3(250, -0.5f, 250);
-		GameObject water = Thing("Water", new Vector3(480, -0.5f, 480), "TerrainTag");
+		GameObject water = Thing("Pond", new Vector3(480, -0.5f, 480), "TerrainTag");
 		water.layer = 9;
 
 		GameObject player = Make("Player", null, "Player");
