@@ -165,11 +165,9 @@ public static class Scenes
 
 	static void MissionSelect()
 	{
-		Transform ui = Ui();
-		Button("BackButton", ui);
-		Button("BackButton2", ui);
+		Menu("BackButton", "BackButton2");
 		for (int i = 1; i <= 12; i++)
-			Button("MissionButton" + i, ui);
+			Button("MissionButton" + i, anchor);
 	}
 
 	static void Profile()
