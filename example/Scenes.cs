@@ -18,7 +18,7 @@ public static class Scenes
 		Host.RegisterScene("SelectCharacterScene", () => Menu("BackButton", "Dino1Button", "Dino2Button", "Dino3Button", "Dino4Button", "Dino5Button"));
 		Host.RegisterScene("MapSelectScene", () => Menu("BackButton", "MapsButton", "MissionsButton", "EnergyButton2",
 			"Scene1Button", "Scene2Button", "Scene3Button", "Scene4Button", "Scene5Button", "Scene6Button",
-			"Video2Button", "Video3Button", "Video4Button", "Video5Button"));
+			"Video2Button", "Video3Button", "Video4Button", "Video5Button", "TreesButton"));
 		Host.RegisterScene("MissionSelectScene", MissionSelect);
 		Host.RegisterScene("ProfileScene", Profile);
 		for (int i = 1; i <= 6; i++) {
@@ -149,7 +149,7 @@ public static class Scenes
 	static void MainMenu()
 	{
 		Menu("PlayButton", "ProfileButton", "RateButton", "EnergyButton1", "GoProButton", "MoreGamesButton",
-			"LeaderboardButton", "AchievementsButton", "ShareButton", "TreesButton");
+			"LeaderboardButton", "AchievementsButton", "ShareButton");
 		GameObject toggle = Make("RiderToggle", anchor);
 		toggle.AddComponent<UIToggle>().value = Controller.SharedController().GetRiderValue();
 		toggle.AddComponent<TapHandler>();
