@@ -375,6 +375,7 @@ public class GameController : MonoBehaviour {
 		if( Input.GetKeyDown(KeyCode.Escape) ) {
 			
 			Resources.UnloadUnusedAssets();
+			Time.timeScale = 1;
 			Application.LoadLevel("MainMenuScene");			
 		}
 

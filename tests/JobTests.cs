@@ -345,6 +345,12 @@ public class JobTests : GameTest
 		Assert.False(Logged("ads: interstitial"));
 		Do("wait 7.5", "tap PauseButton", "tap RestartButton");
 		Assert.True(Logged("ads: interstitial"));
+		Do("wait 7.5", "tap PauseButton", "key Escape", "wait 1");
+		Play();
+		Do("wait 4");
+		frozen = Label("TimeLabel");
+		Do("wait 2");
+		Assert.NotEqual(frozen, Label("TimeLabel"));
 	}
 
 	[Fact]
