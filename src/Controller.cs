@@ -557,9 +557,9 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	public int GetStars (int mission)
 	{
-		// The key concatenates env, mission and the hash of "stars". String hashes are not
-		// guaranteed stable across runtimes, so a change of runtime could orphan saved stars.
-		string key = string.Empty + envNumber.GetHashCode () + mission.GetHashCode () + "stars".GetHashCode ();
+		// The key concatenates env, mission and the hash of "stars", which StableHash keeps the
+		// same in every run.
+		string key = string.Empty + envNumber.GetHashCode () + mission.GetHashCode () + StableHash ("stars");
 		int val = GetValue (key);
 		int num = val - envNumber.GetHashCode () - mission.GetHashCode ();
 		int threeStars = 3;
@@ -591,7 +591,7 @@ public class Controller : MonoBehaviour
 		if (stars < curVal) {
 			return;
 		}
-		string key = string.Empty + envNumber.GetHashCode () + missionNumber.GetHashCode () + "stars".GetHashCode ();
+		string key = string.Empty + envNumber.GetHashCode () + missionNumber.GetHashCode () + StableHash ("stars");
 		int val = envNumber.GetHashCode () + missionNumber.GetHashCode () + stars.GetHashCode ();
 		SaveValue (key, val);
 	}
@@ -1124,8 +1124,8 @@ public class Controller : MonoBehaviour
 	/// </summary>
 	void SaveValue (string key, int value)
 	{
-		string name = key + key.GetHashCode ();
-		string val = key.GetHashCode () + "$" + value + "$" + value.GetHashCode ();
+		string name = key + StableHash (key);
+		string val = StableHash (key) + "$" + value + "$" + value.GetHashCode ();
 		PlayerPrefs.SetString (name, val);
 		PlayerPrefs.Save ();
 	}
@@ -1135,7 +1135,7 @@ public class Controller : MonoBehaviour
 		// Reads the middle field of a value written by SaveValue. A missing entry, or any string
 		// without a '$', yields 0, and an unparsable middle field also leaves 0. That makes 0 the
 		// "never set" marker for every caller.
-		string name = key + key.GetHashCode ();
+		string name = key + StableHash (key);
 		string val = PlayerPrefs.GetString (name);
 		string[] vals = val.Split (new char[]{'$'});
 		int num = 0;
@@ -1145,6 +1145,17 @@ public class Controller : MonoBehaviour
 			int.TryParse (vals [1], out num);
 		}
 		return num;
+	}
+	
+	// A hash of the string's characters that is the same in every run, where string.GetHashCode
+	// may change from one process to the next.
+	int StableHash (string text)
+	{
+		int hash = 0;
+		foreach (char c in text) {
+			hash = hash * 31 + c;
+		}
+		return hash;
 	}
 	
 	/// <summary>

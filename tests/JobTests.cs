@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -460,5 +463,37 @@ public class JobTests : GameTest
 		Do("tap PauseButton", "tap RestartButton", "wait 1.5");
 		Assert.Equal(1, Game.GetRestartCount());
 		Assert.Equal(2, Game.GetGamePlayCount());
+	}
+
+	[Fact]
+	public void ProgressIsKeptBetweenRunsOfTheExample()
+	{
+		string prefs = Path.Combine(Path.GetTempPath(), "dino-test-prefs-" + Guid.NewGuid() + ".txt");
+		try {
+			RunExample(prefs, "tap PlayButton", "tap Dino1Button", "tap Scene1Button", "wait 2", "hit Tree1", "wait 70", "tap Window2", "tap HomeButton", "wait 1");
+			string menu = RunExample(prefs, "show");
+			Assert.Contains("EnergyLabel=\"7\"", menu);
+			Assert.Contains("High Score: 10", menu);
+		} finally {
+			File.Delete(prefs);
+		}
+	}
+
+	/// <summary>The built example in a process of its own, fed these commands.</summary>
+	static string RunExample(string prefs, params string[] lines)
+	{
+		ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") {
+			RedirectStandardInput = true, RedirectStandardOutput = true
+		};
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+		start.ArgumentList.Add("--prefs");
+		start.ArgumentList.Add(prefs);
+		using (Process example = Process.Start(start)) {
+			example.StandardInput.Write(string.Join("\n", lines) + "\n");
+			example.StandardInput.Close();
+			string output = example.StandardOutput.ReadToEnd();
+			example.WaitForExit();
+			return output;
+		}
 	}
 }
