@@ -25,7 +25,12 @@ public static class Commands
 		case "tap":
 			GameObject target = Active(arg);
 			if (target != null) {
-				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				try {
+					target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				} catch (Exception e) {
+					// As the engine does with a script's exception: logged, and the game goes on.
+					Out("exception in OnClick of " + arg + ": " + e.GetType().Name);
+				}
 				Host.Frame();
 			}
 			break;
@@ -138,6 +143,6 @@ public static class Commands
 				Out("open: " + name);
 		GoatController goat = GoatController.SharedController();
 		if (goat)
-			Out("player: " + goat.State + (goat.hasDied ? " (dead)" : string.Empty) + " at " + goat.transform.position);
+			Out("player: " + goat.State + (goat.hasDied ? " (dead)" : string.Empty) + " at " + goat.transform.position + " velocity " + goat.rigidbody.velocity);
 	}
 }

@@ -8,10 +8,14 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		string prefs = args.Length > 1 && args[0] == "--prefs" ? args[1] : Path.Combine(Path.GetTempPath(), "dino-example-prefs.txt");
-		if (args.Length <= 1 && File.Exists(prefs))
+		int at = Array.IndexOf(args, "--prefs");
+		string prefs = at >= 0 && at + 1 < args.Length ? args[at + 1] : Path.Combine(Path.GetTempPath(), "dino-example-prefs.txt");
+		if (at < 0 && File.Exists(prefs))
 			File.Delete(prefs);
 		PlayerPrefs.UseFile(prefs);
+		at = Array.IndexOf(args, "--platform");
+		if (at >= 0 && at + 1 < args.Length)
+			Host.SetPlatform((RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[at + 1], true));
 		Scenes.Register();
 		Host.Start("FirstScene");
 		Host.Run(0.5f);

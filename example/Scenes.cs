@@ -159,6 +159,7 @@ public static class Scenes
 		script.levelLabel = Label("LevelLabel", menu.transform);
 		script.highScoreLabel = Label("HighScoreLabel", menu.transform);
 		script.rankLabel = Label("RankLabel", menu.transform);
+		Make("ShareController").AddComponent<ShareController>();
 		script.proPopup = Make("ProPopup", menu.transform, null, false);
 		Label("ProText", script.proPopup.transform, "Get the pro version: every map and dinosaur");
 	}
