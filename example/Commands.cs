@@ -29,6 +29,7 @@ public static class Commands
 					target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				} catch (Exception e) {
 					// As the engine does with a script's exception: logged, and the game goes on.
+					Host.Errors.Add(e);
 					Out("exception in OnClick of " + arg + ": " + e.GetType().Name);
 				}
 				Host.Frame();

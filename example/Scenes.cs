@@ -159,9 +159,9 @@ public static class Scenes
 		script.levelLabel = Label("LevelLabel", menu.transform);
 		script.highScoreLabel = Label("HighScoreLabel", menu.transform);
 		script.rankLabel = Label("RankLabel", menu.transform);
-		Make("ShareController").AddComponent<ShareController>();
 		script.proPopup = Make("ProPopup", menu.transform, null, false);
 		Label("ProText", script.proPopup.transform, "Get the pro version: every map and dinosaur");
+		Make("ShareController").AddComponent<ShareController>();
 	}
 
 	static void MissionSelect()
