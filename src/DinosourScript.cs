@@ -23,12 +23,12 @@ public class DinosourScript : MonoBehaviour {
             if (type == DinosourType.kDinosour2) {
                 dir = transform.TransformDirection(Vector3.right);
             }
-            transform.Translate(dir * Time.deltaTime*4);
+            transform.Translate(dir * Time.deltaTime*4, Space.World);
         }
     }
     void OnCollisionEnter(Collision other) {
         if (other.gameObject.CompareTag("Player")) {
-            // Stops walking during the attack. Each player contact starts its own three-second
+            // Stops walking during the attack. Each player contact restarts the three-second
             // timer to resume walking.
             isHit = true;
             animation.Stop();
@@ -37,7 +37,8 @@ public class DinosourScript : MonoBehaviour {
             } else {
                 animation.Play("bite");
             }
-            StartCoroutine(ToggleHit());
+            StopCoroutine("ToggleHit");
+            StartCoroutine("ToggleHit");
             GoatController.SharedController().Hit(gameObject, false);
         }
     }

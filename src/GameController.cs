@@ -811,9 +811,8 @@ public class GameController : MonoBehaviour {
 				hasCheckedForCBVideo = true;
 				Controller.SharedController().CheckForChartboostVideo();
 			}
-			// Score is submitted here only when AdManager exists.
-			CalculateAndSubmitScore();
 		}
+		CalculateAndSubmitScore();
 	}
 
 	private void On_JoystickMoveStart( MovingJoystick move )
@@ -941,9 +940,8 @@ public class GameController : MonoBehaviour {
 
 	public void PlayExplosion( GameObject obj )
 	{
-		// Pending removals from an earlier explosion are stopped before the effect is reused.
-		// These StopCoroutine calls take a string, but the coroutines are started from
-		// IEnumerator.
+		// The earlier explosion's pending hide is stopped before the effect is reused. Its explosive
+		// is still removed, since RemoveExplosive is started from an IEnumerator, not by name.
 		StopCoroutine("RemoveExplosion");
 		StopCoroutine("RemoveExplosive");
 		
@@ -953,7 +951,7 @@ public class GameController : MonoBehaviour {
 		explosionEffect.transform.position = obj.transform.position;
 		explosionEffect.SetActive(true);
 		
-		StartCoroutine (RemoveExplosion(3));
+		StartCoroutine ("RemoveExplosion", 3f);
 		StartCoroutine(RemoveExplosive(obj, 1));
 	}
 

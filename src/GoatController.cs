@@ -567,13 +567,18 @@ public class GoatController : MonoBehaviour {
     
     /// <summary>
     /// Scores one struck object. Branches match by substring in order, so the first match wins.
-    /// "Carrot" is tested before "Car" because "Carrot" contains "Car", "StreetlightCopter" before
-    /// "Streetlight", and "Metal_Fance" before the general "Fence".
+    /// "Carrot", "Cargo" and "Cart" are tested before "Car" because they contain "Car",
+    /// "Road_Barrier" before "Bar", "StreetlightCopter" before "Streetlight", and "Metal_Fance"
+    /// before the general "Fence".
     /// </summary>
     public void Hit(GameObject obj, bool shouldHide = false) {
         if (state == GoatState.kGoatStateExploding || state == GoatState.kGoatStateExplodingDown ||
             state == GoatState.kGoatStateDeath || state == GoatState.kGoatStateDying || 
             hasDied) {
+            // A bomb or explosive hits right after Explode, so only a dead character's hits are refused.
+            if (state == GoatState.kGoatStateDeath || state == GoatState.kGoatStateDying || hasDied) {
+                return;
+            }
         } else if (state == GoatState.kGoatStateExploding && state == GoatState.kGoatStateExplodingDown) {
             return;
         }
@@ -609,6 +614,17 @@ public class GoatController : MonoBehaviour {
             effect = cityEffects[9];
         }
         
+        else if (objName.Contains("Cargo")) {
+            score = 2;
+            label = "Cargo";
+            SoundManager.SharedController().PlayWoodSound();
+        } else if (objName.Contains("Cart")) {
+            score = 2;
+            label = "Cart";
+            
+            SoundManager.SharedController().PlayCartSound();
+        }
+
         else if (objName.Contains("Car")) {
             score = 10;
             label = "Car";
@@ -703,6 +719,11 @@ public class GoatController : MonoBehaviour {
             label = "Sofa";
             
             SoundManager.SharedController().PlayWoodSound();
+        } else if (objName.Contains("Road_Barrier")) {
+            score = 5;
+            label = "Road Barrier";
+            
+            SoundManager.SharedController().PlayRoadBarrierClip();
         } else if (objName.Contains("Bar") || objName.Contains("bar")) {
             score = 5;
             label = "Bar";
@@ -839,12 +860,7 @@ public class GoatController : MonoBehaviour {
            
             SoundManager.SharedController().PlayMetalSound();
         }
-        else if (objName.Contains("Road_Barrier")) {
-            score = 5;
-            label = "Road Barrier";
-            
-            SoundManager.SharedController().PlayRoadBarrierClip();
-        } else if (objName.Contains("Signboard")) {
+        else if (objName.Contains("Signboard")) {
             score = 3;
             label = "Signboard";
             
@@ -1009,16 +1025,7 @@ public class GoatController : MonoBehaviour {
             effect = cityEffects[11];
         }
 
-        else if (objName.Contains("Cargo")) {
-            score = 2;
-            label = "Cargo";
-            SoundManager.SharedController().PlayWoodSound();
-        } else if (objName.Contains("Cart")) {
-            score = 2;
-            label = "Cart";
-            
-            SoundManager.SharedController().PlayCartSound();
-        } else if (objName.Contains("Fishnet")) {
+        else if (objName.Contains("Fishnet")) {
             score = 2;
             label = "Fishnet";
             
@@ -1258,8 +1265,8 @@ public class GoatController : MonoBehaviour {
             string info = Controller.SharedController().GetMissionInfo();
             string objName = obj.name;
             // Names are mapped to the words used in mission text. Order matters: "Car1A" becomes
-            // Truck before the general "Car", and a Marine in scene 1 is "Marine" but elsewhere
-            // "People".
+            // Truck before the general "Car", "Streetlight" is Street before the "tree" it holds,
+            // and a Marine in scene 1 is "Marine" but elsewhere "People".
             if (objName.Contains("Metal_Fance1") || objName.Contains("Metal_Fence2")) {
                 objName = "Metal Fence";
             } else if (objName.Contains("Box1")) {
@@ -1300,12 +1307,12 @@ public class GoatController : MonoBehaviour {
             } else if (objName.Contains("Male") || objName.Contains("male") || 
             objName.Contains("Marine")) {
                 objName = "People";
+            } else if (objName.Contains("Streetlight")) {
+                objName = "Street";
             } else if (objName.Contains("Tree") || objName.Contains("tree")) {
                 objName = "Tree";
             } else if (objName.Contains("Container") || objName.Contains("container")) {
                 objName = "Container";
-            } else if (objName.Contains("Streetlight")) {
-                objName = "Street";
             } else if (objName.Contains("Trash") || objName.Contains("trash")) {
                 objName = "Trash";
             } else if (objName.Contains("barrel") || objName.Contains("Barrel")) {
@@ -1367,6 +1374,7 @@ public class GoatController : MonoBehaviour {
                 // Fireworks play once per run and are hidden after 4 s.
                 if (fireworks && !isFireworksPlayed && !fireworks.activeSelf) {
                     isFireworksPlayed = true;
+                    fireworks.SetActive(true);
                     StartCoroutine(HideEffect(4.0f, fireworks));
                 }
             }

@@ -209,8 +209,8 @@ public class ObjectScript : MonoBehaviour {
 			if (fallingObject && rigidbody) {
 				if (animation) {
 					canCheckForHit = false;
-					StartCoroutine(ToggleHit());
 					if (!hitWater) {
+						StartCoroutine(ToggleHit());
 						return;
 					}
 				} else if (gameObject.GetComponent<Animator>()){
@@ -401,6 +401,7 @@ public class ObjectScript : MonoBehaviour {
 			box.size = new Vector3(box.size.x, box.size.y, .2f);
 			
 			isExploding = true;
+			StartCoroutine(ToggleExplosion());
 		}
 	}
 	

@@ -38,8 +38,7 @@ public class ProfileScript : MonoBehaviour {
 			highScoreWorldRankLabel.text = "World Rank: " + KTGameCenter.SharedCenter().highScoreRank;
 		}
 		
-		// This call is not null-checked like the ones above, so a missing Controller throws here.
-		if (Controller.SharedController().isAmazon)
+		if (Controller.SharedController() && Controller.SharedController().isAmazon)
 		{
 			totalKillsWorldRankLabel.gameObject.SetActive(false);
 			totalScoreWorldRankLabel.gameObject.SetActive(false);
@@ -92,15 +91,14 @@ public class ProfileScript : MonoBehaviour {
 	
 	void PlayAnim(string animName)
 	{
-		// Stopping by name does not stop coroutines started through an IEnumerator, so an earlier
-		// ReturnToIdle can still cut short a newer animation.
+		// An earlier ReturnToIdle is stopped so it can't cut short the newer animation.
 		StopCoroutine("ReturnToIdle");
 		
 		goatAnim.Stop();
 		goatAnim.Play(animName);
 		
 		// Throws if the named clip is not on goatAnim.
-		StartCoroutine(ReturnToIdle(goatAnim.GetClip(animName).length));
+		StartCoroutine("ReturnToIdle", goatAnim.GetClip(animName).length);
 	}
 	
 	IEnumerator ReturnToIdle(float delay) {

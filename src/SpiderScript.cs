@@ -17,7 +17,7 @@ public class SpiderScript : MonoBehaviour
 	void Update ()
 	{
 		if(!isHit)
-		transform.Translate(-transform.forward * Time.deltaTime * 4);
+		transform.Translate(-transform.forward * Time.deltaTime * 4, Space.World);
 	}
 	
 	void OnCollisionEnter(Collision other)
@@ -27,9 +27,9 @@ public class SpiderScript : MonoBehaviour
 			isHit = true;
 			animation.Stop();
 			animation.Play("attack");
-			StartCoroutine(ToggleHit());
-			// Each new player contact restarts the attack and starts another 3 second timer, so
-			// overlapping timers can resume walking early.
+			// Each new player contact restarts the attack and its 3 second timer.
+			StopCoroutine("ToggleHit");
+			StartCoroutine("ToggleHit");
 			GoatController.SharedController().Hit(gameObject, false);
 		}
 	}

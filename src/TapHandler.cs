@@ -80,11 +80,12 @@ public class TapHandler : MonoBehaviour
 				
 			case("BackButton"):
 				Resources.UnloadUnusedAssets();
-				// ProfileScene and any unlisted scene leave levelName empty.
+				// Any unlisted scene leaves levelName empty.
 				string levelName = string.Empty;
                 switch(Application.loadedLevelName)
 				{
 					case("ProfileScene"):
+						levelName = "MainMenuScene";
 						break;
 					case("SelectModeScene"):
 						levelName = "SelectCharacterScene";
@@ -108,8 +109,10 @@ public class TapHandler : MonoBehaviour
 				break;
 			
 			case("RestartButton"):
-				// Energy is spent before anything else; when it fails only the low energy window
-				// appears.
+				// Nothing happens while a load is already shown. Otherwise energy is spent first; when
+				// that fails only the low energy window appears.
+				if(GameController.SharedController().loadingLabel.gameObject.activeSelf)
+					return;
 				if(Controller.SharedController().DecreaseEnergy() == false)
 				{
 					LaunchLowEnergyWindow();
@@ -120,10 +123,6 @@ public class TapHandler : MonoBehaviour
 					{
 						GameController.SharedController().CalculateAndSubmitScore();
 					}
-					
-					// Returns after energy has already been spent, if a load is already shown.
-					if(GameController.SharedController().loadingLabel.gameObject.activeSelf)
-						return;
 
                     // Restart may come from the pause panel with time frozen, so time is resumed
                     // before reloading.

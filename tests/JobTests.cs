@@ -66,6 +66,8 @@ public class JobTests : GameTest
 		Assert.Equal("ProfileScene", Application.loadedLevelName);
 		Do("tap HomeButton");
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
+		Do("tap ProfileButton", "tap BackButton");
+		Assert.Equal("MainMenuScene", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -115,12 +117,14 @@ public class JobTests : GameTest
 		for (int i = 1; i <= 9; i++)
 			Do("hit Signboard" + i);
 		Assert.Equal("9/10", Label("CoinLabel"));
-		Do("hit Signboard10");
+		UnityEngine.Object.Destroy(Find("AdManager"));
+		Do("wait 0.1", "hit Signboard10");
 		Assert.Equal("10/10", Label("CoinLabel"));
 		Assert.NotNull(Find("MissionEndWindow"));
 		Assert.Equal("Total Score: 30", Label("TotalScoreLabel"));
 		Assert.Equal(3, Game.GetStars(1));
 		Assert.True(Game.IsMissionUnlocked(2));
+		Assert.Equal(30, Game.GetHighScore());
 	}
 
 	[Fact]
@@ -155,6 +159,8 @@ public class JobTests : GameTest
 		Assert.Equal(110, Game.GetTotalScore());
 		Assert.Equal(1, Game.GetTotalKills());
 		Assert.Equal(Sounds.cheerSound, Sounds.hitSource.clip);
+		Do("hit Dalmatian2");
+		Assert.Equal("1", Label("KillsLabel"));
 	}
 
 	[Fact]
@@ -230,6 +236,12 @@ public class JobTests : GameTest
 		Assert.False(Find("RagdollBone").rigidbody.isKinematic);
 		Do("leave MaleRagdoll1");
 		Assert.True(Find("RagdollBone").rigidbody.isKinematic);
+		ObjectScript falling = Find("Billboard1").GetComponent<ObjectScript>();
+		falling.SetupForFall(falling.transform.position + Vector3.left);
+		Do("wait 2.1");
+		Vector3 pushed = falling.rigidbody.velocity;
+		Do("wait 0.5");
+		Assert.Equal(pushed, falling.rigidbody.velocity);
 	}
 
 	[Fact]
@@ -274,6 +286,14 @@ public class JobTests : GameTest
 	public void Job14_CreaturesAndVehiclesAct()
 	{
 		Play();
+		foreach (string name in new[] { "Raptor1", "Spider1" }) {
+			Transform walker = Find(name).transform;
+			walker.rotation = Quaternion.Euler(0, 90, 0);
+			Vector3 from = walker.position;
+			Do("wait 0.5");
+			Vector3 way = name == "Raptor1" ? walker.TransformDirection(Vector3.right) : -walker.forward;
+			Assert.True((walker.position - from - way * 2).magnitude < 0.2f);
+		}
 		Do("hit Trex1");
 		Assert.True(Find("Trex1").animation.IsPlaying("bite"));
 		Assert.Equal("T Rex + 50", Label("BonusLabel"));

@@ -77,7 +77,8 @@ public class RuleTests : GameTest
 		string[,] table = {
 			{ "Carrot9", "Carrot + 1" }, { "Car9", "Car + 10" }, { "StreetlightCopter", "Streetlight + 3" },
 			{ "Metal_Fance1", "Metal Fence + 5" }, { "Fence9", "Fence + 2" }, { "Monster Cat Bat", "Cat Bat + 100" },
-			{ "Gas_Tank2", "Gas Tank + 5" }
+			{ "Gas_Tank2", "Gas Tank + 5" }, { "Cargo9", "Cargo + 2" }, { "Cart9", "Cart + 2" },
+			{ "Road_Barrier9", "Road Barrier + 5" }
 		};
 		for (int i = 0; i < table.GetLength(0); i++) {
 			Player.Hit(new GameObject(table[i, 0]));
@@ -115,6 +116,12 @@ public class RuleTests : GameTest
 		Assert.NotNull(Find("MissionEndWindow"));
 		Player.Hit(Find("football"));
 		Assert.Equal("1000/1000", Label("CoinLabel"));
+
+		Do("key Escape");
+		Game.missionNumber = 3;
+		Game.StartGamePlay(1);
+		Do("wait 0.1", "tap MissionStartWindow", "wait 3.5", "hit Streetlight1");
+		Assert.Equal("1/30", Label("CoinLabel"));
 	}
 
 	[Fact]

@@ -24,7 +24,7 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
-		static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -180,7 +180,7 @@ namespace UnityEngine
 				throw;
 			}
 			if (result is IEnumerator && c is MonoBehaviour)
-				StartCoroutine((MonoBehaviour)c, (IEnumerator)result);
+				StartCoroutine((MonoBehaviour)c, (IEnumerator)result).name = name;
 			return true;
 		}
 
@@ -412,7 +412,7 @@ namespace UnityEngine
 		static void RunCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray()) {
-				if (!co.owner || !co.owner.gameObject.activeInHierarchy) {
+				if (co.done || !co.owner || !co.owner.gameObject.activeInHierarchy) {
 					coroutines.Remove(co);
 					continue;
 				}

@@ -260,8 +260,16 @@ namespace UnityEngine
 		/// <summary>Runs the routine to its first yield at once.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
-		/// <summary>Stops only coroutines started by this name, as the engine does; the scripts start none by name.</summary>
-		public void StopCoroutine(string methodName) { }
+		/// <summary>Starts the named method, private ones too, as a coroutine that StopCoroutine can stop by that name.</summary>
+		public void StartCoroutine(string methodName, object value = null) { Host.Call(this, methodName, value); }
+
+		/// <summary>Stops only coroutines started by this name, as the engine does.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine co in Host.coroutines)
+				if (co.owner == this && co.name == methodName)
+					co.done = true;
+		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
@@ -277,6 +285,7 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
+		internal string name;
 		internal IEnumerator routine;
 		internal float resumeAt;
 		internal int frame;

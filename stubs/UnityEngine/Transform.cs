@@ -99,11 +99,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Moves along the object's own axes.</summary>
-		public void Translate(Vector3 translation) { position += rotation * translation; }
+		/// <summary>Moves along the object's own axes, or the world's with Space.World.</summary>
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? translation : rotation * translation; }
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
 	}
+
+	public enum Space { World, Self }
 
 	public class UnityException : Exception
 	{
