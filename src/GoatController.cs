@@ -1264,9 +1264,9 @@ public class GoatController : MonoBehaviour {
         if (Controller.SharedController().isMissions) {            
             string info = Controller.SharedController().GetMissionInfo();
             string objName = obj.name;
-            // Names are mapped to the words used in mission text. Order matters: "Car1A" becomes
-            // Truck before the general "Car", "Streetlight" is Street before the "tree" it holds,
-            // and a Marine in scene 1 is "Marine" but elsewhere "People".
+            // Names are mapped to the words used in mission text. Order matters: "Carrot" and
+            // "Car1A" (Truck) come before the general "Car", "Streetlight" before the "tree" it
+            // holds, and a Marine in scene 1 is "Marine" but elsewhere "People".
             if (objName.Contains("Metal_Fance1") || objName.Contains("Metal_Fence2")) {
                 objName = "Metal Fence";
             } else if (objName.Contains("Box1")) {
@@ -1287,6 +1287,8 @@ public class GoatController : MonoBehaviour {
                 objName = "Sign";
             }else if (objName.Contains("Bench")) {
                 objName = "Bench";
+            }else if (objName.Contains("Carrot") || objName.Contains("carrot")) {
+                objName = "Carrot";
             }else if (objName.Contains("Car1A") || objName.Contains("Car1B")) {
                 objName = "Truck";
             }else if (objName.Contains("Car7A")) {
@@ -1308,7 +1310,7 @@ public class GoatController : MonoBehaviour {
             objName.Contains("Marine")) {
                 objName = "People";
             } else if (objName.Contains("Streetlight")) {
-                objName = "Street";
+                objName = "Streetlight";
             } else if (objName.Contains("Tree") || objName.Contains("tree")) {
                 objName = "Tree";
             } else if (objName.Contains("Container") || objName.Contains("container")) {
@@ -1317,8 +1319,6 @@ public class GoatController : MonoBehaviour {
                 objName = "Trash";
             } else if (objName.Contains("barrel") || objName.Contains("Barrel")) {
                 objName = "Barrel";
-            } else if (objName.Contains("Carrot") || objName.Contains("carrot")) {
-                objName = "Carrot";
             } else if (objName.Contains("Helicopter")) {
                 objName = "Helicopter";
             } else if (objName.Contains("Horse")) {

@@ -122,6 +122,16 @@ public class RuleTests : GameTest
 		Game.StartGamePlay(1);
 		Do("wait 0.1", "tap MissionStartWindow", "wait 3.5", "hit Streetlight1");
 		Assert.Equal("1/30", Label("CoinLabel"));
+
+		// A carrot is no car, and a streetlight no hydrant of "Street Repairs".
+		foreach (int env in new[] { 1, 3 }) {
+			Do("key Escape");
+			Game.envNumber = env;
+			Game.missionNumber = env == 1 ? 8 : 3;
+			Game.StartGamePlay(1);
+			Do("wait 0.1", "tap MissionStartWindow", "wait 3.5", "hit Carrot1", "hit Streetlight2");
+			Assert.StartsWith("0/", Label("CoinLabel"));
+		}
 	}
 
 	[Fact]
