@@ -127,76 +127,6 @@ public class GameController : MonoBehaviour {
 			Controller.SharedController().source.enabled = false;
 			Controller.SharedController().listener.enabled = false;
 
-			int n = Controller.SharedController().GetEnergyCount();
-			float t = n / 8.0f;
-
-			int mNum = Controller.SharedController().missionNumber;
-			string objString = string.Empty;
-			// Environments 1 and 3 share one object list and the others share a second. A mission
-			// number outside 1 to 6 leaves objString empty.
-			if (Controller.SharedController().envNumber == 1 || Controller.SharedController().envNumber == 3) {
-
-				switch (mNum) {
-
-				case 1:
-					objString = "Shrooms";
-					break;
-
-				case 2:
-					objString = "Barrel";
-					break;
-
-				case 3:
-					objString = "Horses";
-					break;
-
-				case 4:
-					objString = "People";
-					break;
-
-				case 5:
-					objString = "Knights";
-					break;
-
-				case 6:
-					objString = "Boxes";
-					break;
-
-				}
-
-			}
-			else {
-
-				switch (mNum) {
-					
-				case 1:
-					objString = "Crates";
-					break;
-					
-				case 2:
-					objString = "Lamps";
-					break;
-					
-				case 3:
-					objString = "Horses";
-					break;
-					
-				case 4:
-					objString = "People";
-					break;
-					
-				case 5:
-					objString = "Knights";
-					break;
-					
-				case 6:
-					objString = "Boxes";
-					break;
-					
-				}
-
-			}
-
 			if (Controller.SharedController().IsUnlimitedTimePurchased() || Controller.SharedController().isProVersion) {
 				time = 210;
 			}
@@ -248,7 +178,7 @@ public class GameController : MonoBehaviour {
 		string minString = min.ToString("00");
 		string secString = sec.ToString("00");
 		
-		timeLabel.text = string.Empty + minString + ":" + secString;
+		timeLabel.text = minString + ":" + secString;
 		score = 0;
 		msgLabel.gameObject.SetActive(false);
 		bonusLabel.gameObject.SetActive(false);
@@ -427,7 +357,7 @@ public class GameController : MonoBehaviour {
 		// Turning the label off and on again restarts it when it is already visible.
 		msgLabel.gameObject.SetActive(false);
 		msgLabel.gameObject.SetActive(true);
-		StartCoroutine(HideLoadingLabel());
+		StartCoroutine(HideTimeMessage());
 		SoundManager.SharedController().PlayTimeIncrementSound();
 	}
 
@@ -441,7 +371,7 @@ public class GameController : MonoBehaviour {
 		msgLabel.text = "Time Reduced";
 		msgLabel.gameObject.SetActive(false);
 		msgLabel.gameObject.SetActive(true);
-		StartCoroutine(HideLoadingLabel());
+		StartCoroutine(HideTimeMessage());
 		SoundManager.SharedController().PlayTimeIncrementSound();
 	}
 
@@ -492,15 +422,15 @@ public class GameController : MonoBehaviour {
 
 	private void ShowMissionComplete()
 	{
-		AudioSource audioSrc2 = GoatController.SharedController().gameObject.AddComponent<AudioSource>();
-		audioSrc2.playOnAwake = false;
-		audioSrc2.volume = 1.0f;
-		audioSrc2.rolloffMode = AudioRolloffMode.Linear;
-		audioSrc2.clip = successClip;
-		audioSrc2.Play();
+		AudioSource audioSrc = GoatController.SharedController().gameObject.AddComponent<AudioSource>();
+		audioSrc.playOnAwake = false;
+		audioSrc.volume = 1.0f;
+		audioSrc.rolloffMode = AudioRolloffMode.Linear;
+		audioSrc.clip = successClip;
+		audioSrc.Play();
 		// The temporary AudioSource is removed once the clip has finished. The same pattern is
 		// used for the timer alerts.
-		Destroy(audioSrc2, audioSrc2.clip.length);
+		Destroy(audioSrc, audioSrc.clip.length);
 
 		msgBlinkCount = 0;
 		msgLabel.text = "Great Work";
@@ -598,7 +528,7 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator HideLoadingLabel()
+	private IEnumerator HideTimeMessage()
 	{
 		yield return new WaitForSeconds(1);
 		msgLabel.gameObject.SetActive(false);
@@ -606,8 +536,7 @@ public class GameController : MonoBehaviour {
 
 	private IEnumerator RemoveLoadingLabel()
 	{
-		float waitTime = 7f;
-		yield return new WaitForSeconds(waitTime);
+		yield return new WaitForSeconds(7f);
 		if (loadingLabel.gameObject.activeSelf) {
 			loadingLabel.gameObject.SetActive(false);
 		}
@@ -639,19 +568,19 @@ public class GameController : MonoBehaviour {
 			string minString = min.ToString("00");
 			string secString = sec.ToString("00");
 			
-			timeLabel.text = string.Empty + minString + ":" + secString;
+			timeLabel.text = minString + ":" + secString;
 			if (!is30SecSoundPlayed) {
 				// The truncated time equals 30 across a whole second of frames, so the flag limits
 				// the alert to one play.
 				if ((int)time == 30) {
 					is30SecSoundPlayed = true;
-					AudioSource audioSrc2 = GoatController.SharedController().gameObject.AddComponent<AudioSource>();
-					audioSrc2.volume = 1.0f;
-					audioSrc2.playOnAwake = false;
-					audioSrc2.clip = seconds30Clip;
-					audioSrc2.rolloffMode = AudioRolloffMode.Linear;
-					audioSrc2.Play();				
-					Destroy(audioSrc2, audioSrc2.clip.length);
+					AudioSource audioSrc = GoatController.SharedController().gameObject.AddComponent<AudioSource>();
+					audioSrc.volume = 1.0f;
+					audioSrc.playOnAwake = false;
+					audioSrc.clip = seconds30Clip;
+					audioSrc.rolloffMode = AudioRolloffMode.Linear;
+					audioSrc.Play();				
+					Destroy(audioSrc, audioSrc.clip.length);
 				}
 			}
 		}
@@ -664,13 +593,13 @@ public class GameController : MonoBehaviour {
 				if (!isLastMinSoundPlayed) {
 					if (!Controller.SharedController().isProVersion) {
 						isLastMinSoundPlayed = true;
-						AudioSource audioSrc2 = GoatController.SharedController().gameObject.AddComponent<AudioSource>();
-						audioSrc2.volume = 1.0f;
-						audioSrc2.playOnAwake = false;
-						audioSrc2.clip = timesUpClip;
-						audioSrc2.rolloffMode = AudioRolloffMode.Linear;
-						audioSrc2.Play();				
-						Destroy(audioSrc2, audioSrc2.clip.length);
+						AudioSource audioSrc = GoatController.SharedController().gameObject.AddComponent<AudioSource>();
+						audioSrc.volume = 1.0f;
+						audioSrc.playOnAwake = false;
+						audioSrc.clip = timesUpClip;
+						audioSrc.rolloffMode = AudioRolloffMode.Linear;
+						audioSrc.Play();				
+						Destroy(audioSrc, audioSrc.clip.length);
 					}
 				}
 
@@ -996,9 +925,7 @@ public class GameController : MonoBehaviour {
 		canPlaceBomb = false;
 		
 		GameObject bomb = GameObject.Instantiate(goatBomb, 
-		                                         new Vector3(GoatController.SharedController().transform.position.x,
-		                                                     GoatController.SharedController().transform.position.y,
-		                                                     GoatController.SharedController().transform.position.z),
+		                                         GoatController.SharedController().transform.position,
 		                                         goatBomb.transform.rotation) as GameObject;
 		// The bomb is briefly parented to the creature so it lands 2 units ahead in the creature's
 		// facing, then it is re-parented so it stays behind when the creature moves.
