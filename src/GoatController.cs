@@ -375,13 +375,6 @@ public class GoatController : MonoBehaviour {
             rigidbody.velocity = Vector3.zero;
             return;
         }
-        Rigidbody body = null;
-        Transform trans = null;
-        // The first value is overwritten at once; 200 is the force passed to AddExplosionForce.
-        float speed = 100000.0f;
-        speed = 200.0f;
-        body = rigidbody;
-        trans = transform;
         // Moving states steer by yaw at movingVec.x degrees per second and push forward at 1.5
         // times movingVec.y. Example: y = 10 gives a speed of 15.
         if (state == GoatState.kGoatStateWalking || state == GoatState.kGoatStateRunning || state == GoatState.kGoatStateAttack) { 
@@ -401,32 +394,32 @@ public class GoatController : MonoBehaviour {
                     direction.z *= -1;
                 }
             }   
-            trans.Rotate(0f, movingVec.x * Time.deltaTime, 0f);
-            if(!body) return;
-            body.velocity = direction * movingVec.y * 1.5f;
+            transform.Rotate(0f, movingVec.x * Time.deltaTime, 0f);
+            if(!rigidbody) return;
+            rigidbody.velocity = direction * movingVec.y * 1.5f;
             // After more than one second without terrain contact, the vertical speed is taken from
             // the z speed and forced to zero or below, so the character comes down. Example: a z
             // speed of 4 gives a y speed of -4.
             if (inAirTime > 1.0f) {
-                float newY = rigidbody.velocity.z * 1.0f;
+                float newY = rigidbody.velocity.z;
                 if (newY > 0.0f) {
                     newY *= -1.0f;
                 }
                 rigidbody.velocity = new Vector3(rigidbody.velocity.x, newY, rigidbody.velocity.z);
             }
         } else if (state == GoatState.kGoatStateExploding) {       
-            body.AddExplosionForce(speed, trans.position, 10f);            
+            rigidbody.AddExplosionForce(200.0f, transform.position, 10f);            
         }
         if (state == GoatState.kGoatStateJumpingDown && state != GoatState.kGoatStateExploding && 
         state != GoatState.kGoatStateExplodingDown) {
             // Both fall states add a strong downward force scaled by the step time, so a fall
             // takes a similar time regardless of frame rate.
-            body.AddForce(Vector3.down * Time.deltaTime * 50000);                        
+            rigidbody.AddForce(Vector3.down * Time.deltaTime * 50000);                        
         } else if (state == GoatState.kGoatStateExplodingDown) {
-            body.AddForce(Vector3.down * Time.deltaTime * 50000);
+            rigidbody.AddForce(Vector3.down * Time.deltaTime * 50000);
         } else if (state == GoatState.kGoatStateAttack) {
             // Attack stops the body even though the moving branch above has just set a velocity.
-            body.velocity = Vector3.zero;
+            rigidbody.velocity = Vector3.zero;
         }
     }
     
@@ -1368,8 +1361,7 @@ public class GoatController : MonoBehaviour {
             #region Controller
             print("achCount= " + achCount + " name= " + objName);
             #endregion
-            float missionCount = Controller.SharedController().GetMissionCount();
-            if (achCount >= missionCount) {
+            if (achCount >= Controller.SharedController().GetMissionCount()) {
                 GameController.SharedController().EndMissions(false);
                 // Fireworks play once per run and are hidden after 4 s.
                 if (fireworks && !isFireworksPlayed && !fireworks.activeSelf) {
@@ -1487,9 +1479,8 @@ public class GoatController : MonoBehaviour {
     }
     
     private void GetAllAnimations() {
-        // The loop variable hides the state field; only clip names are read here.
-        foreach (AnimationState state in model.animation) {
-            animations.Add(state.name);
+        foreach (AnimationState animState in model.animation) {
+            animations.Add(animState.name);
         }
     }
     
