@@ -419,14 +419,12 @@ public class Controller : MonoBehaviour
 			} else if (level == 5) {
 					key = level5Key;
 			}
-			bool hasKey = PlayerPrefs.HasKey (key);
-			return hasKey;
+			return PlayerPrefs.HasKey (key);
 	}
 
 	public int GetScore ()
 	{
-		int score = PlayerPrefs.GetInt ("HighestScore");
-		return score;
+		return PlayerPrefs.GetInt ("HighestScore");
 	}
 
 	/// <summary>
@@ -568,17 +566,17 @@ public class Controller : MonoBehaviour
 		twoStars = twoStars.GetHashCode ();
 		int oneStars = 1;
 		oneStars = oneStars.GetHashCode ();
-		int fStar = 0;
+		int starCount = 0;
 		if (num == threeStars) {
-				fStar = 3;
+				starCount = 3;
 		} else if (num == twoStars) {
-				fStar = 2;
+				starCount = 2;
 		} else if (num == oneStars) {
-				fStar =  1;
+				starCount =  1;
 		} else {
-				fStar = 0;
+				starCount = 0;
 		}
-		return fStar;
+		return starCount;
 	}
 
 	/// <summary>
@@ -951,8 +949,8 @@ public class Controller : MonoBehaviour
 		get
 		{
 			float retVal = -1;
-			string machine = SystemInfo.operatingSystem.Replace("iPhone OS ", String.Empty);
-            float.TryParse(machine.Substring(0,1),out retVal);
+			string version = SystemInfo.operatingSystem.Replace("iPhone OS ", String.Empty);
+            float.TryParse(version.Substring(0,1),out retVal);
 			return retVal;
 		}
 	}
@@ -1302,9 +1300,7 @@ public class Controller : MonoBehaviour
 	{
 		System.TimeSpan t = System.DateTime.UtcNow.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0));
 		int timestamp = (int)t.TotalSeconds;
-		int val = GetValue(lastTimeKey);
-		int diff = timestamp - val;
-		return diff;
+		return timestamp - GetValue(lastTimeKey);
 	}
 	
 	/// <summary>

@@ -29,21 +29,21 @@ public class SoundManager : MonoBehaviour
 
         // MusicKey rotates the background track across launches; a missing key reads as 0, so the
         // first run plays track 0.
-        int randNum = PlayerPrefs.GetInt("MusicKey");
+        int trackIndex = PlayerPrefs.GetInt("MusicKey");
 
 		backgroundSource.volume = 0.4f;
 		// backgroundMusics must hold at least three clips, since the stored index reaches 2.
-		backgroundSource.clip = backgroundMusics[randNum];
+		backgroundSource.clip = backgroundMusics[trackIndex];
 		backgroundSource.Play();
 
 		// Advances the stored index for the next load: 0 -> 1 -> 2 -> 0. The wrap is fixed at 3
 		// whatever the array length.
-		++randNum;
+		++trackIndex;
 
-        if( randNum == 3 )
-            randNum = 0;
+        if( trackIndex == 3 )
+            trackIndex = 0;
 
-        PlayerPrefs.SetInt("MusicKey", randNum);
+        PlayerPrefs.SetInt("MusicKey", trackIndex);
         PlayerPrefs.Save();
 	}
 	
@@ -230,8 +230,7 @@ public class SoundManager : MonoBehaviour
 			effectsSource.volume = 1;
         }
 		
-		AudioClip clip = goatSounds[num];
-		effectsSource.clip = clip;
+		effectsSource.clip = goatSounds[num];
 		effectsSource.Play();			
 	}
 	
