@@ -9,7 +9,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_BootLoadsTheMainMenuAndKeepsOneFreeController()
+	public void BootLoadsTheMainMenuAndKeepsOneFreeController()
 	{
 		Controller first = Game;
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
@@ -24,7 +24,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_MainMenuAndProfileShowTheProgress()
+	public void MainMenuAndProfileShowTheProgress()
 	{
 		Assert.Equal("8", Label("EnergyLabel"));
 		Assert.Equal("Level: 1", Label("LevelLabel"));
@@ -49,7 +49,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_MenuNavigation()
+	public void MenuNavigation()
 	{
 		Do("tap PlayButton", "tap BackButton");
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
@@ -71,7 +71,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_CharacterSelectUnlocksByLevel()
+	public void CharacterSelectUnlocksByLevel()
 	{
 		Do("tap PlayButton", "tap Dino2Button");
 		Assert.Equal("SelectCharacterScene", Application.loadedLevelName);
@@ -85,7 +85,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_MapSelectSpendsEnergyAndHonoursLocks()
+	public void MapSelectSpendsEnergyAndHonoursLocks()
 	{
 		Do("tap PlayButton", "tap Dino1Button", "tap Scene2Button");
 		Assert.Equal("MapSelectScene", Application.loadedLevelName);
@@ -103,7 +103,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_MissionStartsOnItsWindowAndIsWon()
+	public void MissionStartsOnItsWindowAndIsWon()
 	{
 		Do("tap PlayButton", "tap Dino1Button", "tap MissionsButton", "tap Scene1Button", "tap MissionButton2");
 		Assert.Equal("MissionSelectScene", Application.loadedLevelName);
@@ -128,7 +128,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_EnergyIsSpentAndRefilled()
+	public void EnergyIsSpentAndRefilled()
 	{
 		Assert.Equal(8, Game.GetEnergyCount());
 		Play();
@@ -144,7 +144,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_ARoundEndsAndIsSaved()
+	public void ARoundEndsAndIsSaved()
 	{
 		Play();
 		Do("hit Tree1");
@@ -164,7 +164,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_ControlsMoveThePlayer()
+	public void ControlsMoveThePlayer()
 	{
 		Play();
 		Do("stick 0 1");
@@ -188,7 +188,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_HitsScoreAndTriggerTheSceneEvents()
+	public void HitsScoreAndTriggerTheSceneEvents()
 	{
 		Play();
 		for (int i = 1; i <= 10; i++)
@@ -215,7 +215,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_PropsBreakAndAreRemoved()
+	public void PropsBreakAndAreRemoved()
 	{
 		Play();
 		Assert.False(Find("Tree1").rigidbody.isKinematic);
@@ -245,7 +245,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_BombsArePlacedCountDownAndBlowUp()
+	public void BombsArePlacedCountDownAndBlowUp()
 	{
 		Play();
 		Do("hit Tree1");
@@ -267,7 +267,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_GasTanksAndExplosivesBlowUp()
+	public void GasTanksAndExplosivesBlowUp()
 	{
 		Play();
 		Do("hit Gas_Tank");
@@ -283,7 +283,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_CreaturesAndVehiclesAct()
+	public void CreaturesAndVehiclesAct()
 	{
 		Play();
 		foreach (string name in new[] { "Raptor1", "Spider1" }) {
@@ -349,7 +349,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_PauseResumeAndRestart()
+	public void PauseResumeAndRestart()
 	{
 		Play();
 		Host.SetPlatform(RuntimePlatform.Android);
@@ -377,7 +377,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_WindowsOpenAndClose()
+	public void WindowsOpenAndClose()
 	{
 		Do("tap EnergyButton1");
 		Assert.Equal("Each play uses one energy.\nOne energy refills every 8 minutes.", WindowText());
@@ -401,7 +401,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_PurchasesFromTheStore()
+	public void PurchasesFromTheStore()
 	{
 		Game.gameObject.SendMessage("CompletePurchase", 2);
 		Assert.True(Game.IsUnlimitedTimePurchased());
@@ -419,7 +419,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_ServicesThroughTheStandIns()
+	public void ServicesThroughTheStandIns()
 	{
 		Host.SetPlatform(RuntimePlatform.IPhonePlayer);
 		Do("tap LeaderboardButton", "tap AchievementsButton", "tap MoreGamesButton");
@@ -446,7 +446,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_Sounds()
+	public void SoundsFollowTheTrackCharacterAndHit()
 	{
 		Play();
 		AudioClip first = Sounds.backgroundSource.clip;
@@ -463,7 +463,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_ControllerPublicCalls()
+	public void ControllerPublicCalls()
 	{
 		Assert.False(Game.IsLevelUnlocked(3));
 		Game.UnlockLevel(3);
