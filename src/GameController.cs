@@ -338,7 +338,7 @@ public class GameController : MonoBehaviour {
 			else if (score >= 1000 && score <= 1100) {
 				KTGameCenter.SharedCenter().SubmitAchievement(100, "grp.com.dinosaur.simulator.unlimited.score1000", true);
 			}
-			scoreLabel.text = string.Empty + score;
+			scoreLabel.text = score.ToString();
 			// With an empty name the bonus label is not shown, but the score still counts and the
 			// hide coroutine still starts.
 			if (!name.Equals(string.Empty)) {
@@ -501,7 +501,7 @@ public class GameController : MonoBehaviour {
 		if (!isRocketLaunched) {
 			isRocketLaunched = true;
 			countingLabel.gameObject.SetActive(true);
-			countingLabel.text = string.Empty + rocketCount;
+			countingLabel.text = rocketCount.ToString();
 			// Counts down from rocketCount once per second. The isRocketLaunched flag stops a
 			// second InvokeRepeating from stacking.
 			InvokeRepeating("StartRocketCount", 1, 1);
@@ -511,7 +511,7 @@ public class GameController : MonoBehaviour {
 	private void StartRocketCount()
 	{
 		rocketCount--;
-		countingLabel.text = string.Empty + rocketCount;
+		countingLabel.text = rocketCount.ToString();
 		// The countdown stops at zero; rocketCount is never reset, so this happens once per round.
 		if (rocketCount == 0) {
 			CancelInvoke("StartRocketCount");
@@ -921,7 +921,7 @@ public class GameController : MonoBehaviour {
 		// Bombs are taken one at a time. Placing is then locked until TogglePlaceBomb sets
 		// canPlaceBomb again.
 		maxBombCount--;
-		bombsLabel.text = string.Empty + maxBombCount;
+		bombsLabel.text = maxBombCount.ToString();
 		canPlaceBomb = false;
 		
 		GameObject bomb = GameObject.Instantiate(goatBomb, 

@@ -1357,7 +1357,7 @@ public class GoatController : MonoBehaviour {
             if (achCount > Controller.SharedController().GetMissionCount()) {
                 achCount = Controller.SharedController().GetMissionCount();
             }
-            coinLabel.text = string.Empty + achCount + "/" +  Controller.SharedController().GetMissionCount();
+            coinLabel.text = achCount + "/" +  Controller.SharedController().GetMissionCount();
             #region Controller
             print("achCount= " + achCount + " name= " + objName);
             #endregion

@@ -17,7 +17,7 @@ public class MainMenuScript : MonoBehaviour {
 	}
 
 	public void UpdateEnergy() {
-		energyLabel.text = string.Empty + Controller.SharedController().GetEnergyCount();
+		energyLabel.text = Controller.SharedController().GetEnergyCount().ToString();
 	}
 
 	public void UpdateRank() {

@@ -57,7 +57,6 @@ public class PalletScript : MonoBehaviour {
 				shouldMove = false;
 				moveUp = false;
 				standTime = 0;
-				shouldMove = false;
 			} else {
 				heli.Deactivate();
 			}
