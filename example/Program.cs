@@ -1,5 +1,6 @@
-// The start: registers the scenes and resources with the engine stand-in, loads FirstScene (whose own
-// script moves on to the main menu) and plays from commands read on standard input, one a line.
+// Plays the game in a console: registers the scenes and resources with the engine stand-in, loads
+// FirstScene (whose own script moves on to the main menu) and plays from commands read on standard
+// input, one a line.
 using System;
 using System.IO;
 using UnityEngine;
